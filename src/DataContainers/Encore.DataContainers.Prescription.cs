@@ -1,12 +1,9 @@
-namespace Encore.DataContainers.Prescription
+namespace Encore.DataContainers.Prescription;
+
+/// <summary>The therapy device types that a report template is made for.</summary>
+public enum TherapyDataReportType
 {
-    /// <summary>
-    /// The therapy device types that a report template is made for.
-    /// </summary>
-    public enum TherapyDataReportType
-    {
-        CPAP,
-        BiLevel,
-        Vent
-    }
+    CPAP,
+    BiLevel,
+    Vent
 }

@@ -1,12 +1,9 @@
-namespace Encore.DataContainers
+namespace Encore.DataContainers;
+
+/// <summary>The kinds of equipment dispensed to a patient.</summary>
+public enum EquipmentType
 {
-    /// <summary>
-    /// The kinds of equipment dispensed to a patient.
-    /// </summary>
-    public enum EquipmentType
-    {
-        Device,
-        Mask,
-        Humidifier
-    }
+    Device,
+    Mask,
+    Humidifier
 }

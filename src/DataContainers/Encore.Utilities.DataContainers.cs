@@ -1,12 +1,9 @@
-namespace Encore.Utilities.DataContainers
+namespace Encore.Utilities.DataContainers;
+
+/// <summary>A person's name.</summary>
+public class PersonNameDC
 {
-    /// <summary>
-    /// A person's name.
-    /// </summary>
-    public class PersonNameDC
-    {
-        public int PersonID { get; set; }
-        public string FirstName { get; set; }
-        public string LastName { get; set; }
-    }
+    public int PersonID { get; set; }
+    public string FirstName { get; set; }
+    public string LastName { get; set; }
 }
