@@ -1,4 +1,5 @@
 #:project ../BW/Encore.ReportsManagement.csproj
+#:property PublishAot=false
 // Stands in for a business area that calls this one: prints what the services read from the ENCORE_REPORTS_DB database.
 using Encore.ReportsManagement.Contract.Factories;
 using Encore.ReportsManagement.Contract.Interfaces;
